@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using EncodedStrings = DXLConverterWizard.StringTable;
 
 namespace DXLConverterWizard
 {
@@ -107,7 +108,7 @@ namespace DXLConverterWizard
 					{
 						// If decoding fails the text stays as it was, and the cleanup below still
 						// runs on it.
-						text = this.Decode(text);
+						text = Decode(text);
 					}
 					catch
 					{

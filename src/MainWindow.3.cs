@@ -325,6 +325,27 @@ namespace DXLConverterWizard
         }
 
         /// <summary>
+        /// Returns each e-mail address found in the text, in the order in which they appear.
+        /// </summary>
+        private static List<string> ExtractEmails(string text)
+        {
+            List<string> emails = new List<string>();
+            foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(text, "[A-Za-z0-9._%+-]+@[A-Za-z0-9-]+(\\.[A-Za-z0-9-]+)+"))
+            {
+                emails.Add(match.Value);
+            }
+            return emails;
+        }
+
+        /// <summary>
+        /// Decodes a quoted-printable HTML body in the named charset.
+        /// </summary>
+        private static string DecodeHtmlBody(string text, string charset)
+        {
+            return QuotedPrintableToUnicodeString(text, charset);
+        }
+
+        /// <summary>
         /// Decodes quoted-printable text into bytes, then into a string using the named charset. An
         /// empty or null charset means UTF-8, and "BASE64" (any case) is also read as UTF-8.
         /// </summary>

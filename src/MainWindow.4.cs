@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Aspose.Email;
@@ -1844,6 +1845,126 @@ namespace DXLConverterWizard
 				{
 				}
 			}
+		}
+
+		/// <summary>
+		/// Starts the conversion of the grid's mailboxes on a worker thread.
+		/// </summary>
+		private void btnConvert_Click(object sender, EventArgs e)
+		{
+			List<string[]> rows = new List<string[]>();
+			foreach (DataGridViewRow row in lvLotusMailboxes.Rows)
+			{
+				rows.Add(new string[] { Convert.ToString(row.Cells[0].Value), Convert.ToString(row.Cells[1].Value) });
+			}
+			string sourceFolder = txtMailboxesPath.Text;
+			string outputFolder = txtOutputFolder.Text;
+			bool extractEmails = c450f6348ece9e9a6728f15f3172ff48e.Checked;
+			new Thread(() => ConvertMailboxes(rows, sourceFolder, outputFolder, extractEmails)) { IsBackground = true }.Start();
+		}
+
+		private void btnStop_Click(object sender, EventArgs e)
+		{
+			cancelMainParsing = true;
+			cancelSecondaryParsing = true;
+		}
+
+		/// <summary>
+		/// Converts each document of each mailbox's .dxl file, one ParseNodes call a document, into
+		/// the folder named after the mailbox's account: a Person document into n.vcf, an
+		/// Appointment into n.ics and any other into n.msg. With extractEmails set, the addresses
+		/// found in each message are appended to EmailsFound.csv in the output folder.
+		/// </summary>
+		private void ConvertMailboxes(List<string[]> rows, string sourceFolder, string outputFolder, bool extractEmails)
+		{
+			cancelMainParsing = false;
+			cancelSecondaryParsing = false;
+			if (outputFolder.Length == 0)
+			{
+				PrintConversionStatus(-2);
+				return;
+			}
+			try
+			{
+				Directory.CreateDirectory(outputFolder);
+			}
+			catch
+			{
+				PrintConversionStatus(-1);
+				return;
+			}
+			if (extractEmails)
+			{
+				c4c3254ce61b9b4892eb7002ca8a5e40f.Clear();
+			}
+			int converted = 0;
+			foreach (string[] row in rows)
+			{
+				if (cancelMainParsing)
+				{
+					break;
+				}
+				try
+				{
+					strCurrentMailbox = row[0];
+					// An account label has the form "name\n\taddress\r"; its address names the folder.
+					string folderName = Path.GetFileNameWithoutExtension(row[0]);
+					if (row[1] != "Not Found")
+					{
+						int start = row[1].IndexOf("\n\t");
+						folderName = start == -1 ? row[1] : row[1].Substring(start + 2).TrimEnd('\r');
+					}
+					NormalizeEncodedText(ref folderName);
+					string folderPath = Path.Combine(outputFolder, folderName) + Path.DirectorySeparatorChar;
+					Directory.CreateDirectory(folderPath);
+					// The whitespace between items stays: ParseNodes passes over the node after each item.
+					XmlDocument dxl = new XmlDocument();
+					dxl.PreserveWhitespace = true;
+					dxl.XmlResolver = null;
+					dxl.Load(Path.Combine(sourceFolder, row[0]));
+					XmlNodeList documents = dxl.GetElementsByTagName("document");
+					int maximum = converted + documents.Count;
+					Invoke((MethodInvoker)delegate { progressBarMainProcess.Maximum = Math.Max(1, maximum); });
+					for (int n = 1; n <= documents.Count && !cancelMainParsing; n++)
+					{
+						string form = ((XmlElement)documents[n - 1]).GetAttribute("form");
+						bool isContact = form == "Person";
+						bool isCalendar = form == "Appointment";
+						string outputPath = folderPath + n + (isContact ? ".vcf" : isCalendar ? ".ics" : ".msg");
+						PrintConsole(outputPath, false);
+						XmlTextReader reader = new XmlTextReader(new StringReader(documents[n - 1].OuterXml));
+						bool hasAttachment = false;
+						List<string> attachments = new List<string>();
+						ParseNodes(ref reader, outputPath, folderPath, isContact, isCalendar, ref hasAttachment, ref attachments);
+						reader.Close();
+						converted++;
+						PrintTransProgress(n);
+						if (isCalendar && hasAttachment)
+						{
+							textBox2_AppendText("Attachments: " + string.Join(", ", attachments), true);
+						}
+						if (extractEmails && !isContact && !isCalendar)
+						{
+							try
+							{
+								string found = GetEmailsFoundRow(Aspose.Email.Mapi.MapiMessage.FromFile(outputPath), MailMessage.Load(outputPath), row[0]);
+								if (found.Length > 0)
+								{
+									File.AppendAllText(Path.Combine(outputFolder, "EmailsFound.csv"), found + Environment.NewLine);
+								}
+							}
+							catch
+							{
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+			}
+			PrintConsole("", true);
+			PrintConversionStatus(converted);
 		}
 
 		/// <summary>

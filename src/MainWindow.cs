@@ -2,12 +2,41 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
+using Aspose.Email.Clients.Exchange.WebService;
 
 namespace DXLConverterWizard
 {
     public partial class MainWindow : Form
     {
+        #region Fields
+
+        private delegate void PrintToScreen(int imode);
+        private delegate void PrintConsoleDelegate(string strLog, bool bKill);
+        private delegate void PrintTransProgressDelegate(int imode);
+        private delegate void PrintConversionStatusDelegate(int imode);
+
+        // The index of the chosen target mail server; -1 while none is chosen.
+        private int lvOff = -1;
+        private int listViewSelectedIndex;
+        private string title, strCurrentMailbox, strLicenseKey;
+        private List<string> strMailboxAccounts = new List<string>();
+        private List<string> strMailboxDetail = new List<string>();
+        // The addresses already recorded by GetEmailsFoundRow during a conversion run.
+        private List<string> c4c3254ce61b9b4892eb7002ca8a5e40f = new List<string>();
+        private Aspose.Email.PersonalInfo.Contact[] Contacts = new Aspose.Email.PersonalInfo.Contact[0];
+        private volatile bool cancelMainParsing, cancelSecondaryParsing;
+
+        #endregion
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            title = Text;
+            SetLicenses();
+        }
+
         #region comboTargetMailServer_SelectedIndexChanged
 
         private void comboTargetMailServer_SelectedIndexChanged(object sender, EventArgs e)
@@ -296,6 +325,85 @@ namespace DXLConverterWizard
 
         #endregion
 
+        #region btnMailboxes_Click
+
+        /// <summary>
+        /// Starts the retrieval on a worker thread with the values entered on the source page.
+        /// </summary>
+        private void btnMailboxes_Click(object sender, EventArgs e)
+        {
+            string path = txtMailboxesPath.Text, url = txtServerUrl.Text, user = txtUserName.Text, password = txtPassword.Text;
+            new Thread(() => RetrieveMailboxes(path, url, user, password)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// Lists the .dxl files at path as the mailboxes, resolves the target server's accounts for
+        /// the domain of the user name (the text after '@', or the whole name), and then has
+        /// RetrieveLotusMailboxes match them. Each stop on the way reports through the Print methods
+        /// and leaves btnMailboxes usable again.
+        /// </summary>
+        private void RetrieveMailboxes(string path, string url, string user, string password)
+        {
+            RetrieveLotusMailboxes(0);
+            try
+            {
+                if (lvOff == -1 || url.Length == 0)
+                {
+                    PrintConversionStatus(-3);
+                    return;
+                }
+                if (!Directory.Exists(path))
+                {
+                    RetrieveLotusMailboxes(-1);
+                    return;
+                }
+                string[] files = Directory.GetFiles(path, "*.dxl");
+                if (files.Length == 0)
+                {
+                    PrintTransProgress(0);
+                    return;
+                }
+                Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+                strMailboxDetail.Clear();
+                foreach (string file in files)
+                    strMailboxDetail.Add(Path.GetFileName(file));
+                try
+                {
+                    using (IEWSClient client = EWSClient.GetEWSClient(url, user, password))
+                        Contacts = client.ResolveContacts(user.Substring(user.IndexOf('@') + 1));
+                }
+                catch
+                {
+                    PrintConversionStatus(-1);
+                    return;
+                }
+                RetrieveLotusMailboxes(1);
+            }
+            finally
+            {
+                try
+                {
+                    Invoke((MethodInvoker)delegate { btnMailboxes.Enabled = true; });
+                }
+                catch { }
+            }
+        }
+
+        #endregion
+
+        #region menuAddAccountClick
+
+        /// <summary>
+        /// Writes the clicked account label into the account column of each selected mailbox row.
+        /// </summary>
+        private void menuAddAccountClick(object sender, EventArgs e)
+        {
+            foreach (DataGridViewRow row in lvLotusMailboxes.SelectedRows)
+                row.Cells[1].Value = ((ToolStripItem)sender).Text;
+        }
+
+        #endregion
+
         #region PrintConsole
 
         /// <summary>
@@ -360,6 +468,24 @@ namespace DXLConverterWizard
                 }
             }
             catch { }
+        }
+
+        #endregion
+
+        #region textBox2_AppendText
+
+        /// <summary>
+        /// Appends text to the log, followed by a line break when newLine is set. Calls from a
+        /// worker thread are re-run on the UI thread through Invoke.
+        /// </summary>
+        private void textBox2_AppendText(string text, bool newLine)
+        {
+            if (textBox2.InvokeRequired)
+            {
+                Invoke(new PrintConsoleDelegate(textBox2_AppendText), new object[] { text, newLine });
+                return;
+            }
+            textBox2.AppendText(newLine ? text + Environment.NewLine : text);
         }
 
         #endregion
@@ -675,6 +801,23 @@ namespace DXLConverterWizard
         #endregion
 
         #region Decode
+
+        /// <summary>
+        /// Maps a character below 128 to its 6-bit value in the alphabet that AppendRemainingBits
+        /// writes, and every other character to 255.
+        /// </summary>
+        private static readonly byte[] base64DecodeMap = CreateBase64DecodeMap();
+
+        private static byte[] CreateBase64DecodeMap()
+        {
+            const string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+,";
+            byte[] map = new byte[128];
+            for (int i = 0; i < map.Length; i++)
+                map[i] = 255;
+            for (int i = 0; i < alphabet.Length; i++)
+                map[alphabet[i]] = (byte)i;
+            return map;
+        }
 
         /// <summary>
         /// Decodes a folder name in modified UTF-7. Plain characters are copied as they are,
