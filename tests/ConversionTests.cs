@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using MsgReader.Outlook;
 using Xunit;
 
@@ -37,18 +39,48 @@ namespace DXLConverterWizard.Tests
             Assert.Contains("Team meeting", File.ReadAllText(Path.Combine(account, "3.ics")));
         }
 
+        /// <summary>An attachment item, its name and base64 data at the offsets that ParseNodes reads.</summary>
+        private static string Attachment(string fileName) =>
+            "<" + StringTable.Get(39937) + " name=\"file\">" + StringTable.Get(40565) + "123456789" + StringTable.Get(40602) + fileName + "\" " +
+            StringTable.Get(40652) + StringTable.Get(24426) + Convert.ToBase64String(Encoding.UTF8.GetBytes("data")) + "x" + StringTable.Get(40671) + "</" + StringTable.Get(39937) + ">";
+
+        [Fact]
+        public void AttachmentsAreSavedInTheAccountFolderAndNeverOutsideIt()
+        {
+            string folder = Wizard.NewFolder();
+            Wizard.Mailbox(folder, "jdoe.dxl",
+                Wizard.Document("Memo", Wizard.Item(13801, "With files"), Attachment("a.txt"), Attachment("../evil.txt")),
+                Wizard.Document("Appointment", Wizard.Item(13801, "Review"), Attachment("agenda.txt")));
+            string output = Wizard.NewFolder();
+            string account = Path.Combine(output, "jdoe@acme.com");
+            using (MainWindow window = Wizard.Retrieved(folder, Wizard.DirectoryFile(folder, Account)))
+            {
+                Wizard.Convert(window, output);
+                Assert.Contains("Attachments: " + Path.Combine(account, "agenda.txt"), window.textBox2.Text);
+            }
+            Assert.EndsWith("data", File.ReadAllText(Path.Combine(account, "a.txt")));
+            Assert.False(File.Exists(Path.Combine(output, "evil.txt")));
+            using (var message = new Storage.Message(Path.Combine(account, "1.msg")))
+            {
+                Assert.Equal(new[] { "a.txt" }, message.Attachments.OfType<Storage.Attachment>().Select(a => a.FileName));
+            }
+        }
+
         [Fact]
         public void AMailboxWithoutAnAccountGoesToAFolderNamedAfterItsFile()
         {
             string folder = Wizard.NewFolder();
             Wizard.Mailbox(folder, "unknown.dxl", Wizard.Memo("ann@acme.com", "bob@acme.com", "Hello"));
+            // A name that starts with the encoded-name marker is decoded from modified UTF-7.
+            Wizard.Mailbox(folder, StringTable.Get(21841) + "&AOQ-.dxl", Wizard.Memo("ann@acme.com", "bob@acme.com", "Hello"));
             string output = Wizard.NewFolder();
             using (MainWindow window = Wizard.Retrieved(folder, Wizard.DirectoryFile(folder, Account)))
             {
                 Wizard.Convert(window, output);
-                Assert.Equal("I(1): Conversion completed for 1 item.", Wizard.Status(window));
+                Assert.Equal("I(1): Conversion completed for 2 items.", Wizard.Status(window));
             }
             Assert.True(File.Exists(Path.Combine(output, "unknown", "1.msg")));
+            Assert.True(File.Exists(Path.Combine(output, StringTable.Get(21841) + "\u00e4", "1.msg")));
         }
 
         [Fact]

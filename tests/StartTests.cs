@@ -30,6 +30,15 @@ namespace DXLConverterWizard.Tests
         }
 
         [Fact]
+        public void QuotedPrintableTextDecodesInItsCharset()
+        {
+            MethodInfo decode = typeof(MainWindow).GetMethod("QuotedPrintableToUnicodeString", BindingFlags.NonPublic | BindingFlags.Static);
+            // A soft line break joins the lines; an empty charset means UTF-8.
+            Assert.Equal("caf\u00e9 = ok", decode.Invoke(null, new object[] { "caf=C3=A9 =3D =\r\nok", "" }));
+            Assert.Equal("caf\u00e9", decode.Invoke(null, new object[] { "caf=E9", "iso-8859-1" }));
+        }
+
+        [Fact]
         public void SearchMailsFiltersAsTheUserTypesAndReturnsThePickedAccountsInPairs()
         {
             var contacts = new List<Contact>();
