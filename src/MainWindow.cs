@@ -808,14 +808,16 @@ namespace DXLConverterWizard
         /// </summary>
         private static readonly byte[] base64DecodeMap = CreateBase64DecodeMap();
 
+        // The base64 alphabet of modified UTF-7, with ',' in place of '/'.
+        private const string Base64Alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+,";
+
         private static byte[] CreateBase64DecodeMap()
         {
-            const string alphabet = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+,";
             byte[] map = new byte[128];
             for (int i = 0; i < map.Length; i++)
                 map[i] = 255;
-            for (int i = 0; i < alphabet.Length; i++)
-                map[alphabet[i]] = (byte)i;
+            for (int i = 0; i < Base64Alphabet.Length; i++)
+                map[Base64Alphabet[i]] = (byte)i;
             return map;
         }
 
@@ -911,7 +913,7 @@ namespace DXLConverterWizard
                 int index = (bitBuffer << (6 - bitCount)) & 63;
                 // This alphabet uses ',' in place of '/' at index 63, matching the modified UTF-7
                 // form that Decode reads.
-                encoded.Append("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+,"[index]);
+                encoded.Append(Base64Alphabet[index]);
             }
 
             encoded.Append('-');
