@@ -299,14 +299,14 @@ namespace DXLConverterWizard
         }
 
         /// <summary>
-        /// Replaces each run that starts and ends with "x" and contains no double quote with the
-        /// first UTF-8 character decoded from that run. The run is read in 3-character groups, and
-        /// the two characters after each group's first character are parsed as one hex byte. Any
-        /// run whose inner pairs are not hex throws a FormatException from byte.Parse.
+        /// Replaces each run of hex pairs, each after an "x", that ends with "x" (such as
+        /// "xC3xA9x") with the first UTF-8 character decoded from that run. The run is read in
+        /// 3-character groups, and the two characters after each group's first character are
+        /// parsed as one hex byte.
         /// </summary>
         private static string DecodeHexEscapes(string text)
         {
-            var regex = new System.Text.RegularExpressions.Regex("[x]([^\\\"]*)[x]");
+            var regex = new System.Text.RegularExpressions.Regex("[x]((?:[0-9A-Fa-f]{2}[x])+)");
             foreach (System.Text.RegularExpressions.Match item in regex.Matches(text))
             {
                 // Integer division drops leftover characters. A 7-character match yields 2 bytes,
@@ -359,14 +359,13 @@ namespace DXLConverterWizard
             while (position < text.Length)
             {
                 // Soft line breaks "=\r\n" are dropped so wrapped lines join. An "=" within the
-                // last two characters makes this indexing throw IndexOutOfRangeException instead
-                // of being kept literally.
-                if (text[position] == '=' && text[position + 1] == '\r' && text[position + 2] == '\n')
+                // last two characters is kept literally.
+                if (text[position] == '=' && position + 2 < text.Length && text[position + 1] == '\r' && text[position + 2] == '\n')
                 {
                     position += 3;
                     continue;
                 }
-                if (text[position] == '=')
+                if (text[position] == '=' && position + 2 < text.Length)
                 {
                     string hex = text;
                     hex = hex.Substring(position + 1, 2);

@@ -93,11 +93,15 @@ namespace DXLConverterWizard
 			// The log line depends on the mode: contact, calendar or mail.
 			textBox2_AppendText(logText, true);
 			bool stopParsing = false;
+			// Set when ReadOuterXml has already moved the reader to the next node, which the loop
+			// then handles without reading past it.
+			bool nodeConsumed = false;
 			// The loop ends at the end of the input, when either cancel flag is set, or when
 			// stopParsing is set by a matching end tag. The reader is left positioned where
 			// parsing stopped.
-			while (xmlReader.Read())
+			while (nodeConsumed ? !xmlReader.EOF : xmlReader.Read())
 			{
+				nodeConsumed = false;
 				if (!cancelSecondaryParsing && !cancelMainParsing && !stopParsing)
 				{
 					try
@@ -112,6 +116,7 @@ namespace DXLConverterWizard
 								// the node after it. Everything from here to the break therefore
 								// sees that next node, not the element that matched.
 								string itemXml = xmlReader.ReadOuterXml();
+								nodeConsumed = true;
 								// The search starts at index 1 to skip the opening '<'. It takes
 								// the text between the first '>' and the next '<', which is the
 								// element's inner text when it has no child elements.
@@ -140,6 +145,7 @@ namespace DXLConverterWizard
 								// attachment. Which of these applies depends on the mode flags
 								// first and then on the quoted name found in its XML.
 								string itemXml = xmlReader.ReadOuterXml();
+								nodeConsumed = true;
 								char quote = '"';
 								if (bSaveBody)
 								{
@@ -381,9 +387,10 @@ namespace DXLConverterWizard
 																	{
 																		File.Delete(filePath);
 																	}
-																	BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath));
-																	binaryWriter.Write(innerData);
-																	binaryWriter.Close();
+																	using (BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath)))
+																	{
+																		binaryWriter.Write(innerData);
+																	}
 																	// Only this calendar branch reports back to the
 																	// caller through bHasAttachment and lstAttachments.
 																	// The mail branch below records files only in
@@ -402,9 +409,10 @@ namespace DXLConverterWizard
 																	{
 																		File.Delete(filePath);
 																	}
-																	BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath));
-																	binaryWriter.Write(data);
-																	binaryWriter.Close();
+																	using (BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath)))
+																	{
+																		binaryWriter.Write(data);
+																	}
 																	bHasAttachment = true;
 																	savedFiles.Add(filePath);
 																	lstAttachments.Add(filePath);
@@ -699,16 +707,19 @@ namespace DXLConverterWizard
 																	}
 																}
 															}
-															// This second decode runs on every body. Text that
-															// is not base64 throws, and the body stays as it
-															// was.
-															try
+															// A body whose part names no transfer encoding is
+															// tried as base64. Text that is not base64 throws,
+															// and the body stays as it was.
+															if (plainEncoding.Length == 0)
 															{
-																byte[] decoded = Convert.FromBase64String(plainBody);
-																plainBody = Encoding.UTF8.GetString(decoded);
-															}
-															catch
-															{
+																try
+																{
+																	byte[] decoded = Convert.FromBase64String(plainBody);
+																	plainBody = Encoding.UTF8.GetString(decoded);
+																}
+																catch
+																{
+																}
 															}
 														}
 													}
@@ -740,13 +751,16 @@ namespace DXLConverterWizard
 																	}
 																}
 															}
-															try
+															if (htmlEncoding.Length == 0)
 															{
-																byte[] decoded = Convert.FromBase64String(htmlBody);
-																htmlBody = Encoding.UTF8.GetString(decoded);
-															}
-															catch
-															{
+																try
+																{
+																	byte[] decoded = Convert.FromBase64String(htmlBody);
+																	htmlBody = Encoding.UTF8.GetString(decoded);
+																}
+																catch
+																{
+																}
 															}
 														}
 													}
@@ -830,9 +844,10 @@ namespace DXLConverterWizard
 															{
 																File.Delete(filePath);
 															}
-															BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath));
-															binaryWriter.Write(innerData);
-															binaryWriter.Close();
+															using (BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath)))
+															{
+																binaryWriter.Write(innerData);
+															}
 															savedFiles.Add(filePath);
 														}
 													}
@@ -845,9 +860,10 @@ namespace DXLConverterWizard
 															{
 																File.Delete(filePath);
 															}
-															BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath));
-															binaryWriter.Write(data);
-															binaryWriter.Close();
+															using (BinaryWriter binaryWriter = new BinaryWriter(File.Create(filePath)))
+															{
+																binaryWriter.Write(data);
+															}
 															savedFiles.Add(filePath);
 														}
 													}
@@ -881,7 +897,7 @@ namespace DXLConverterWizard
 								messageId = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + savedFiles + StringTable.Get(18017), true);
+									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -891,7 +907,7 @@ namespace DXLConverterWizard
 							{
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + savedFiles + StringTable.Get(18017), true);
+									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -902,7 +918,7 @@ namespace DXLConverterWizard
 								subject = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + savedFiles + StringTable.Get(18017), true);
+									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -913,7 +929,7 @@ namespace DXLConverterWizard
 								appendedText = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + savedFiles + StringTable.Get(18017), true);
+									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -1495,7 +1511,7 @@ namespace DXLConverterWizard
 						streamWriter = new StreamWriter(sPathOutputFile);
 						if (streamWriter != null)
 						{
-							streamWriter.Write(output, output.Length);
+							streamWriter.Write(output);
 							streamWriter.Write(StringTable.Get(39577), 2);
 							streamWriter.Close();
 						}
@@ -1746,13 +1762,13 @@ namespace DXLConverterWizard
 							appendedText = appendedText.Substring(2);
 							// The appended text goes after a separator line. A leading line break
 							// in it is removed first, so both branches write the same layout.
-							mailMessage.Body += StringTable.Get(43505) + StringTable.Get(43514);
-							mailMessage.Body = mailMessage.Body + StringTable.Get(39577) + appendedText;
+							plainBody += StringTable.Get(43505) + StringTable.Get(43514);
+							plainBody = plainBody + StringTable.Get(39577) + appendedText;
 						}
 						else
 						{
-							mailMessage.Body += StringTable.Get(43505) + StringTable.Get(43514);
-							mailMessage.Body = mailMessage.Body + StringTable.Get(39577) + appendedText;
+							plainBody += StringTable.Get(43505) + StringTable.Get(43514);
+							plainBody = plainBody + StringTable.Get(39577) + appendedText;
 						}
 					}
 				}
@@ -1917,7 +1933,6 @@ namespace DXLConverterWizard
 					NormalizeEncodedText(ref folderName);
 					string folderPath = Path.Combine(outputFolder, folderName) + Path.DirectorySeparatorChar;
 					Directory.CreateDirectory(folderPath);
-					// The whitespace between items stays: ParseNodes passes over the node after each item.
 					XmlDocument dxl = new XmlDocument();
 					dxl.PreserveWhitespace = true;
 					dxl.XmlResolver = null;

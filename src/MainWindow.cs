@@ -154,6 +154,8 @@ namespace DXLConverterWizard
                                         catch { }
                                     }
                                 }
+
+                                frmSearchLotusMailboxes.Dispose();
                             }
 
                             if (strMailboxAccounts.Count == 0)
@@ -275,17 +277,16 @@ namespace DXLConverterWizard
 
                                                 if (iIndex != -1)
                                                 {
-                                                    // lvPath stays shortened for the remaining accounts
-                                                    // of this row. Later accounts are compared against
-                                                    // the shortened text, not the full path.
-                                                    lvPath = lvPath.Substring(0, iIndex);
+                                                    // The shortened text is used for this account only.
+                                                    // The next account is compared against the full path.
+                                                    string lvShortPath = lvPath.Substring(0, iIndex);
 
-                                                    if (lvLotusNotesLabel.Contains(lvPath))
+                                                    if (lvLotusNotesLabel.Contains(lvShortPath))
                                                     {
                                                         lvLotusMailboxes.Rows[iCount].Cells[1].Value = lvLotusNotesLabel;
                                                         continue;
                                                     }
-                                                    else if (lvLotusNotesLabel.IndexOf(lvPath, 0, StringComparison.OrdinalIgnoreCase)!=-1)
+                                                    else if (lvLotusNotesLabel.IndexOf(lvShortPath, 0, StringComparison.OrdinalIgnoreCase)!=-1)
                                                     {
                                                         lvLotusMailboxes.Rows[iCount].Cells[1].Value = lvLotusNotesLabel;
                                                         continue;

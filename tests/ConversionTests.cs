@@ -17,8 +17,9 @@ namespace DXLConverterWizard.Tests
             string folder = Wizard.NewFolder();
             Wizard.Mailbox(folder, "jdoe.dxl",
                 Wizard.Memo("ann@acme.com", "bob@acme.com", "Quarterly report"),
-                Wizard.Document("Person", Wizard.Item(40169, "John"), Wizard.Item(40188, "Q"), Wizard.Item(40215, "Doe")),
-                Wizard.Document("Appointment", Wizard.Item(13801, "Team meeting")));
+                // The first two items are written with nothing between them.
+                Wizard.Document("Person", Wizard.Item(40169, "John") + Wizard.Item(40188, "Q"), Wizard.Item(40215, "Doe")),
+                Wizard.Document("Appointment", Wizard.Item(13801, "Team meeting {0}")));
             string output = Wizard.NewFolder();
             using (MainWindow window = Wizard.Retrieved(folder, Wizard.DirectoryFile(folder, Account)))
             {
@@ -36,7 +37,7 @@ namespace DXLConverterWizard.Tests
             // The family name, the first name and the middle initial, in that order.
             string separator = StringTable.Get(24387);
             Assert.Contains(StringTable.Get(41831) + "Doe" + separator + "John" + separator + "Q" + separator, File.ReadAllText(Path.Combine(account, "2.vcf")));
-            Assert.Contains("Team meeting", File.ReadAllText(Path.Combine(account, "3.ics")));
+            Assert.Contains("Team meeting {0}", File.ReadAllText(Path.Combine(account, "3.ics")));
         }
 
         /// <summary>An attachment item, its name and base64 data at the offsets that ParseNodes reads.</summary>

@@ -13,13 +13,16 @@ namespace DXLConverterWizard.Tests
             string folder = Wizard.NewFolder();
             Wizard.Mailbox(folder, "jdoe.dxl");
             Wizard.Mailbox(folder, "unknown.dxl");
+            // Cut short at '@' for John Doe, the name is not cut again at '.' to "y" for Mary Major.
+            Wizard.Mailbox(folder, "y.doe@acme.com.dxl");
             string directory = Wizard.DirectoryFile(Wizard.NewFolder(), "John Doe\tjdoe@acme.com", "Mary Major\tCN=Mary Major/O=Acme\tmmajor@acme.com", "Nobody\tnobody@elsewhere.org");
             using (MainWindow window = Wizard.Retrieved(folder, directory))
             {
                 DataGridViewRowCollection rows = window.lvLotusMailboxes.Rows;
-                Assert.Equal(2, rows.Count);
+                Assert.Equal(3, rows.Count);
                 Assert.Equal(new object[] { "jdoe.dxl", "John Doe\n\tjdoe@acme.com\r", "Unclassified" }, rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
                 Assert.Equal(new object[] { "unknown.dxl", "Not Found", "Unclassified" }, rows[1].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+                Assert.Equal("Not Found", rows[2].Cells[1].Value);
                 // Only the accounts of the user's domain resolve; a directory name gives way to the address.
                 Assert.Equal(new[] { "John Doe\n\tjdoe@acme.com\r", "Mary Major\n\tmmajor@acme.com\r" }, window.strLvContextMenu.Items.Cast<ToolStripItem>().Select(i => i.Text));
 

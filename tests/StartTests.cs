@@ -36,6 +36,16 @@ namespace DXLConverterWizard.Tests
             // A soft line break joins the lines; an empty charset means UTF-8.
             Assert.Equal("caf\u00e9 = ok", decode.Invoke(null, new object[] { "caf=C3=A9 =3D =\r\nok", "" }));
             Assert.Equal("caf\u00e9", decode.Invoke(null, new object[] { "caf=E9", "iso-8859-1" }));
+            // An '=' too near the end for a code is kept as it is.
+            Assert.Equal("caf\u00e9=", decode.Invoke(null, new object[] { "caf=C3=A9=", "" }));
+        }
+
+        [Fact]
+        public void HexEscapesDecodeAndOtherTextWithTwoXsStays()
+        {
+            MethodInfo decode = typeof(MainWindow).GetMethod("DecodeHexEscapes", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal("caf\u00e9", decode.Invoke(null, new object[] { "cafxC3xA9x" }));
+            Assert.Equal("Fix the box", decode.Invoke(null, new object[] { "Fix the box" }));
         }
 
         [Fact]

@@ -62,6 +62,14 @@ namespace DXLConverterWizard.Tests
             window.lblPleaseWaitRetrievingMailboxes.Text = "";
             window.btnConvert.PerformClick();
             WaitFor(() => Status(window).StartsWith("I(") || Status(window).StartsWith("E("));
+            // The run's worker shows the final status once more; that call lands here, and not
+            // in the status of a later run.
+            var settle = Stopwatch.StartNew();
+            while (settle.ElapsedMilliseconds < 200)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
         }
 
         public static string NewFolder()
