@@ -65,11 +65,7 @@ namespace DXLConverterWizard.Tests
             // The run's worker shows the final status once more; that call lands here, and not
             // in the status of a later run.
             var settle = Stopwatch.StartNew();
-            while (settle.ElapsedMilliseconds < 200)
-            {
-                Application.DoEvents();
-                Thread.Sleep(5);
-            }
+            WaitFor(() => settle.ElapsedMilliseconds >= 200);
         }
 
         public static string NewFolder()
