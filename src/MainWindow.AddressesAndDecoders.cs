@@ -25,11 +25,11 @@ namespace DXLConverterWizard
             try
             {
                 string sep = ";";
-                if (this.c450f6348ece9e9a6728f15f3172ff48e.Checked)
+                if (this.chkExtractEmails.Checked)
                 {
                     try
                     {
-                        if (this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Checked)
+                        if (this.chkSender.Checked)
                         {
                             string address = message.SenderEmailAddress;
                             address = address.Replace(((char)60).ToString(), "");
@@ -54,9 +54,9 @@ namespace DXLConverterWizard
                                     }
                                 }
                                 bool exists = false;
-                                for (int i = 0; i < this.c4c3254ce61b9b4892eb7002ca8a5e40f.Count; i++)
+                                for (int i = 0; i < this.strEmailsFound.Count; i++)
                                 {
-                                    string known = this.c4c3254ce61b9b4892eb7002ca8a5e40f[i];
+                                    string known = this.strEmailsFound[i];
                                     if (known.IndexOf(address, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                     {
                                         exists = true;
@@ -73,7 +73,7 @@ namespace DXLConverterWizard
                                     // The shared list persists across calls, so an address
                                     // recorded for one message suppresses it in every later row
                                     // until the list is cleared.
-                                    c4c3254ce61b9b4892eb7002ca8a5e40f.Add(address);
+                                    strEmailsFound.Add(address);
                                     result = result + address + sep;
                                 }
                             }
@@ -82,7 +82,7 @@ namespace DXLConverterWizard
                     catch { }
                     try
                     {
-                        if (this.c64fa2828653133a98b87357063617f9b.Checked)
+                        if (this.chkTo.Checked)
                         {
                             for (int j = 0; j < mailMessage.To.Count; j++)
                             {
@@ -107,9 +107,9 @@ namespace DXLConverterWizard
                                             }
                                         }
                                         bool exists = false;
-                                        for (int i = 0; i < this.c4c3254ce61b9b4892eb7002ca8a5e40f.Count; i++)
+                                        for (int i = 0; i < this.strEmailsFound.Count; i++)
                                         {
-                                            string known = this.c4c3254ce61b9b4892eb7002ca8a5e40f[i];
+                                            string known = this.strEmailsFound[i];
                                             if (known.IndexOf(address, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                             {
                                                 exists = true;
@@ -123,7 +123,7 @@ namespace DXLConverterWizard
                                         }
                                         if (!exists)
                                         {
-                                            c4c3254ce61b9b4892eb7002ca8a5e40f.Add(address);
+                                            strEmailsFound.Add(address);
                                             result = result + address + sep;
                                         }
                                     }
@@ -135,7 +135,7 @@ namespace DXLConverterWizard
                     catch { }
                     try
                     {
-                        if (this.c88e98a7fe209fe90337b12f5bceffb49.Checked)
+                        if (this.chkCc.Checked)
                         {
                             for (int j = 0; j < mailMessage.CC.Count; j++)
                             {
@@ -157,9 +157,9 @@ namespace DXLConverterWizard
                                             }
                                         }
                                         bool exists = false;
-                                        for (int i = 0; i < this.c4c3254ce61b9b4892eb7002ca8a5e40f.Count; i++)
+                                        for (int i = 0; i < this.strEmailsFound.Count; i++)
                                         {
-                                            string known = this.c4c3254ce61b9b4892eb7002ca8a5e40f[i];
+                                            string known = this.strEmailsFound[i];
                                             if (known.IndexOf(address, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                             {
                                                 exists = true;
@@ -173,7 +173,7 @@ namespace DXLConverterWizard
                                         }
                                         if (!exists)
                                         {
-                                            c4c3254ce61b9b4892eb7002ca8a5e40f.Add(address);
+                                            strEmailsFound.Add(address);
                                             result = result + address + sep;
                                         }
                                     }
@@ -185,7 +185,7 @@ namespace DXLConverterWizard
                     catch { }
                     try
                     {
-                        if (this.cef66015f478ab5414771dc3484cc9b9b.Checked)
+                        if (this.chkBcc.Checked)
                         {
                             for (int j = 0; j < mailMessage.Bcc.Count; j++)
                             {
@@ -207,9 +207,9 @@ namespace DXLConverterWizard
                                             }
                                         }
                                         bool exists = false;
-                                        for (int i = 0; i < this.c4c3254ce61b9b4892eb7002ca8a5e40f.Count; i++)
+                                        for (int i = 0; i < this.strEmailsFound.Count; i++)
                                         {
-                                            string known = this.c4c3254ce61b9b4892eb7002ca8a5e40f[i];
+                                            string known = this.strEmailsFound[i];
                                             if (known.IndexOf(address, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                             {
                                                 exists = true;
@@ -223,7 +223,7 @@ namespace DXLConverterWizard
                                         }
                                         if (!exists)
                                         {
-                                            c4c3254ce61b9b4892eb7002ca8a5e40f.Add(address);
+                                            strEmailsFound.Add(address);
                                             result = result + address + sep;
                                         }
                                     }
@@ -235,7 +235,7 @@ namespace DXLConverterWizard
                     catch { }
                     try
                     {
-                        if (this.cd513a2dfe71150d70fcf80e589425aca.Checked)
+                        if (this.chkBody.Checked)
                         {
                             string body = message.Body;
                             // Angle brackets are stripped from the body before extraction, and
@@ -264,9 +264,9 @@ namespace DXLConverterWizard
                                                 }
                                             }
                                             bool exists = false;
-                                            for (int i = 0; i < this.c4c3254ce61b9b4892eb7002ca8a5e40f.Count; i++)
+                                            for (int i = 0; i < this.strEmailsFound.Count; i++)
                                             {
-                                                string known = this.c4c3254ce61b9b4892eb7002ca8a5e40f[i];
+                                                string known = this.strEmailsFound[i];
                                                 if (known.IndexOf(address, 0, StringComparison.OrdinalIgnoreCase) != -1)
                                                 {
                                                     exists = true;
@@ -280,7 +280,7 @@ namespace DXLConverterWizard
                                             }
                                             if (!exists)
                                             {
-                                                c4c3254ce61b9b4892eb7002ca8a5e40f.Add(address);
+                                                strEmailsFound.Add(address);
                                                 result = result + address + sep;
                                             }
                                         }

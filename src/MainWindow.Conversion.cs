@@ -1875,7 +1875,7 @@ namespace DXLConverterWizard
 			}
 			string sourceFolder = txtMailboxesPath.Text;
 			string outputFolder = txtOutputFolder.Text;
-			bool extractEmails = c450f6348ece9e9a6728f15f3172ff48e.Checked;
+			bool extractEmails = chkExtractEmails.Checked;
 			new Thread(() => ConvertMailboxes(rows, sourceFolder, outputFolder, extractEmails)) { IsBackground = true }.Start();
 		}
 
@@ -1911,7 +1911,7 @@ namespace DXLConverterWizard
 			}
 			if (extractEmails)
 			{
-				c4c3254ce61b9b4892eb7002ca8a5e40f.Clear();
+				strEmailsFound.Clear();
 			}
 			int converted = 0;
 			foreach (string[] row in rows)

@@ -48,12 +48,12 @@ namespace DXLConverterWizard
             this.colAccount = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colCategory = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.strLvContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.c450f6348ece9e9a6728f15f3172ff48e = new System.Windows.Forms.CheckBox();
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12 = new System.Windows.Forms.CheckBox();
-            this.c64fa2828653133a98b87357063617f9b = new System.Windows.Forms.CheckBox();
-            this.c88e98a7fe209fe90337b12f5bceffb49 = new System.Windows.Forms.CheckBox();
-            this.cef66015f478ab5414771dc3484cc9b9b = new System.Windows.Forms.CheckBox();
-            this.cd513a2dfe71150d70fcf80e589425aca = new System.Windows.Forms.CheckBox();
+            this.chkExtractEmails = new System.Windows.Forms.CheckBox();
+            this.chkSender = new System.Windows.Forms.CheckBox();
+            this.chkTo = new System.Windows.Forms.CheckBox();
+            this.chkCc = new System.Windows.Forms.CheckBox();
+            this.chkBcc = new System.Windows.Forms.CheckBox();
+            this.chkBody = new System.Windows.Forms.CheckBox();
             this.lblOutputFolder = new System.Windows.Forms.Label();
             this.txtOutputFolder = new System.Windows.Forms.TextBox();
             this.btnConvert = new System.Windows.Forms.Button();
@@ -201,12 +201,12 @@ namespace DXLConverterWizard
             // tabMailboxes
             // 
             this.tabMailboxes.Controls.Add(this.lvLotusMailboxes);
-            this.tabMailboxes.Controls.Add(this.c450f6348ece9e9a6728f15f3172ff48e);
-            this.tabMailboxes.Controls.Add(this.ce37c5ab05f05d3c09902aeb6fd6c2d12);
-            this.tabMailboxes.Controls.Add(this.c64fa2828653133a98b87357063617f9b);
-            this.tabMailboxes.Controls.Add(this.c88e98a7fe209fe90337b12f5bceffb49);
-            this.tabMailboxes.Controls.Add(this.cef66015f478ab5414771dc3484cc9b9b);
-            this.tabMailboxes.Controls.Add(this.cd513a2dfe71150d70fcf80e589425aca);
+            this.tabMailboxes.Controls.Add(this.chkExtractEmails);
+            this.tabMailboxes.Controls.Add(this.chkSender);
+            this.tabMailboxes.Controls.Add(this.chkTo);
+            this.tabMailboxes.Controls.Add(this.chkCc);
+            this.tabMailboxes.Controls.Add(this.chkBcc);
+            this.tabMailboxes.Controls.Add(this.chkBody);
             this.tabMailboxes.Controls.Add(this.lblOutputFolder);
             this.tabMailboxes.Controls.Add(this.txtOutputFolder);
             this.tabMailboxes.Controls.Add(this.btnConvert);
@@ -258,75 +258,75 @@ namespace DXLConverterWizard
             this.strLvContextMenu.Name = "strLvContextMenu";
             this.strLvContextMenu.Size = new System.Drawing.Size(61, 4);
             // 
-            // c450f6348ece9e9a6728f15f3172ff48e
+            // chkExtractEmails
             // 
-            this.c450f6348ece9e9a6728f15f3172ff48e.AutoSize = true;
-            this.c450f6348ece9e9a6728f15f3172ff48e.Location = new System.Drawing.Point(12, 200);
-            this.c450f6348ece9e9a6728f15f3172ff48e.Name = "c450f6348ece9e9a6728f15f3172ff48e";
-            this.c450f6348ece9e9a6728f15f3172ff48e.Size = new System.Drawing.Size(250, 17);
-            this.c450f6348ece9e9a6728f15f3172ff48e.TabIndex = 1;
-            this.c450f6348ece9e9a6728f15f3172ff48e.Text = "Extract the e-mail addresses found in messages:";
-            this.c450f6348ece9e9a6728f15f3172ff48e.UseVisualStyleBackColor = true;
+            this.chkExtractEmails.AutoSize = true;
+            this.chkExtractEmails.Location = new System.Drawing.Point(12, 200);
+            this.chkExtractEmails.Name = "chkExtractEmails";
+            this.chkExtractEmails.Size = new System.Drawing.Size(250, 17);
+            this.chkExtractEmails.TabIndex = 1;
+            this.chkExtractEmails.Text = "Extract the e-mail addresses found in messages:";
+            this.chkExtractEmails.UseVisualStyleBackColor = true;
             // 
-            // ce37c5ab05f05d3c09902aeb6fd6c2d12
+            // chkSender
             // 
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.AutoSize = true;
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Checked = true;
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Location = new System.Drawing.Point(30, 223);
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Name = "ce37c5ab05f05d3c09902aeb6fd6c2d12";
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Size = new System.Drawing.Size(60, 17);
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.TabIndex = 2;
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.Text = "Sender";
-            this.ce37c5ab05f05d3c09902aeb6fd6c2d12.UseVisualStyleBackColor = true;
+            this.chkSender.AutoSize = true;
+            this.chkSender.Checked = true;
+            this.chkSender.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkSender.Location = new System.Drawing.Point(30, 223);
+            this.chkSender.Name = "chkSender";
+            this.chkSender.Size = new System.Drawing.Size(60, 17);
+            this.chkSender.TabIndex = 2;
+            this.chkSender.Text = "Sender";
+            this.chkSender.UseVisualStyleBackColor = true;
             // 
-            // c64fa2828653133a98b87357063617f9b
+            // chkTo
             // 
-            this.c64fa2828653133a98b87357063617f9b.AutoSize = true;
-            this.c64fa2828653133a98b87357063617f9b.Checked = true;
-            this.c64fa2828653133a98b87357063617f9b.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.c64fa2828653133a98b87357063617f9b.Location = new System.Drawing.Point(110, 223);
-            this.c64fa2828653133a98b87357063617f9b.Name = "c64fa2828653133a98b87357063617f9b";
-            this.c64fa2828653133a98b87357063617f9b.Size = new System.Drawing.Size(39, 17);
-            this.c64fa2828653133a98b87357063617f9b.TabIndex = 3;
-            this.c64fa2828653133a98b87357063617f9b.Text = "To";
-            this.c64fa2828653133a98b87357063617f9b.UseVisualStyleBackColor = true;
+            this.chkTo.AutoSize = true;
+            this.chkTo.Checked = true;
+            this.chkTo.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkTo.Location = new System.Drawing.Point(110, 223);
+            this.chkTo.Name = "chkTo";
+            this.chkTo.Size = new System.Drawing.Size(39, 17);
+            this.chkTo.TabIndex = 3;
+            this.chkTo.Text = "To";
+            this.chkTo.UseVisualStyleBackColor = true;
             // 
-            // c88e98a7fe209fe90337b12f5bceffb49
+            // chkCc
             // 
-            this.c88e98a7fe209fe90337b12f5bceffb49.AutoSize = true;
-            this.c88e98a7fe209fe90337b12f5bceffb49.Checked = true;
-            this.c88e98a7fe209fe90337b12f5bceffb49.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.c88e98a7fe209fe90337b12f5bceffb49.Location = new System.Drawing.Point(170, 223);
-            this.c88e98a7fe209fe90337b12f5bceffb49.Name = "c88e98a7fe209fe90337b12f5bceffb49";
-            this.c88e98a7fe209fe90337b12f5bceffb49.Size = new System.Drawing.Size(39, 17);
-            this.c88e98a7fe209fe90337b12f5bceffb49.TabIndex = 4;
-            this.c88e98a7fe209fe90337b12f5bceffb49.Text = "Cc";
-            this.c88e98a7fe209fe90337b12f5bceffb49.UseVisualStyleBackColor = true;
+            this.chkCc.AutoSize = true;
+            this.chkCc.Checked = true;
+            this.chkCc.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkCc.Location = new System.Drawing.Point(170, 223);
+            this.chkCc.Name = "chkCc";
+            this.chkCc.Size = new System.Drawing.Size(39, 17);
+            this.chkCc.TabIndex = 4;
+            this.chkCc.Text = "Cc";
+            this.chkCc.UseVisualStyleBackColor = true;
             // 
-            // cef66015f478ab5414771dc3484cc9b9b
+            // chkBcc
             // 
-            this.cef66015f478ab5414771dc3484cc9b9b.AutoSize = true;
-            this.cef66015f478ab5414771dc3484cc9b9b.Checked = true;
-            this.cef66015f478ab5414771dc3484cc9b9b.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.cef66015f478ab5414771dc3484cc9b9b.Location = new System.Drawing.Point(230, 223);
-            this.cef66015f478ab5414771dc3484cc9b9b.Name = "cef66015f478ab5414771dc3484cc9b9b";
-            this.cef66015f478ab5414771dc3484cc9b9b.Size = new System.Drawing.Size(45, 17);
-            this.cef66015f478ab5414771dc3484cc9b9b.TabIndex = 5;
-            this.cef66015f478ab5414771dc3484cc9b9b.Text = "Bcc";
-            this.cef66015f478ab5414771dc3484cc9b9b.UseVisualStyleBackColor = true;
+            this.chkBcc.AutoSize = true;
+            this.chkBcc.Checked = true;
+            this.chkBcc.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkBcc.Location = new System.Drawing.Point(230, 223);
+            this.chkBcc.Name = "chkBcc";
+            this.chkBcc.Size = new System.Drawing.Size(45, 17);
+            this.chkBcc.TabIndex = 5;
+            this.chkBcc.Text = "Bcc";
+            this.chkBcc.UseVisualStyleBackColor = true;
             // 
-            // cd513a2dfe71150d70fcf80e589425aca
+            // chkBody
             // 
-            this.cd513a2dfe71150d70fcf80e589425aca.AutoSize = true;
-            this.cd513a2dfe71150d70fcf80e589425aca.Checked = true;
-            this.cd513a2dfe71150d70fcf80e589425aca.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.cd513a2dfe71150d70fcf80e589425aca.Location = new System.Drawing.Point(295, 223);
-            this.cd513a2dfe71150d70fcf80e589425aca.Name = "cd513a2dfe71150d70fcf80e589425aca";
-            this.cd513a2dfe71150d70fcf80e589425aca.Size = new System.Drawing.Size(50, 17);
-            this.cd513a2dfe71150d70fcf80e589425aca.TabIndex = 6;
-            this.cd513a2dfe71150d70fcf80e589425aca.Text = "Body";
-            this.cd513a2dfe71150d70fcf80e589425aca.UseVisualStyleBackColor = true;
+            this.chkBody.AutoSize = true;
+            this.chkBody.Checked = true;
+            this.chkBody.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkBody.Location = new System.Drawing.Point(295, 223);
+            this.chkBody.Name = "chkBody";
+            this.chkBody.Size = new System.Drawing.Size(50, 17);
+            this.chkBody.TabIndex = 6;
+            this.chkBody.Text = "Body";
+            this.chkBody.UseVisualStyleBackColor = true;
             // 
             // lblOutputFolder
             // 
@@ -449,12 +449,12 @@ namespace DXLConverterWizard
         internal System.Windows.Forms.DataGridViewTextBoxColumn colAccount;
         internal System.Windows.Forms.DataGridViewTextBoxColumn colCategory;
         internal System.Windows.Forms.ContextMenuStrip strLvContextMenu;
-        internal System.Windows.Forms.CheckBox c450f6348ece9e9a6728f15f3172ff48e;
-        internal System.Windows.Forms.CheckBox ce37c5ab05f05d3c09902aeb6fd6c2d12;
-        internal System.Windows.Forms.CheckBox c64fa2828653133a98b87357063617f9b;
-        internal System.Windows.Forms.CheckBox c88e98a7fe209fe90337b12f5bceffb49;
-        internal System.Windows.Forms.CheckBox cef66015f478ab5414771dc3484cc9b9b;
-        internal System.Windows.Forms.CheckBox cd513a2dfe71150d70fcf80e589425aca;
+        internal System.Windows.Forms.CheckBox chkExtractEmails;
+        internal System.Windows.Forms.CheckBox chkSender;
+        internal System.Windows.Forms.CheckBox chkTo;
+        internal System.Windows.Forms.CheckBox chkCc;
+        internal System.Windows.Forms.CheckBox chkBcc;
+        internal System.Windows.Forms.CheckBox chkBody;
         internal System.Windows.Forms.Label lblOutputFolder;
         internal System.Windows.Forms.TextBox txtOutputFolder;
         internal System.Windows.Forms.Button btnConvert;

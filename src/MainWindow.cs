@@ -24,7 +24,7 @@ namespace DXLConverterWizard
         private List<string> strMailboxAccounts = new List<string>();
         private List<string> strMailboxDetail = new List<string>();
         // The addresses already recorded by GetEmailsFoundRow during a conversion run.
-        private List<string> c4c3254ce61b9b4892eb7002ca8a5e40f = new List<string>();
+        private List<string> strEmailsFound = new List<string>();
         private Aspose.Email.PersonalInfo.Contact[] Contacts = new Aspose.Email.PersonalInfo.Contact[0];
         private volatile bool cancelMainParsing, cancelSecondaryParsing;
 

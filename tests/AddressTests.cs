@@ -22,12 +22,12 @@ namespace DXLConverterWizard.Tests
         {
             using (MainWindow window = Retrieved())
             {
-                window.c450f6348ece9e9a6728f15f3172ff48e.Checked = true;
+                window.chkExtractEmails.Checked = true;
                 string output = Wizard.NewFolder();
                 Wizard.Convert(window, output);
                 Assert.Equal(new[] { "ann@acme.com;bob@acme.com;", "carl@acme.com;" }, File.ReadAllLines(Path.Combine(output, "EmailsFound.csv")));
 
-                window.c64fa2828653133a98b87357063617f9b.Checked = false;
+                window.chkTo.Checked = false;
                 output = Wizard.NewFolder();
                 Wizard.Convert(window, output);
                 Assert.Equal(new[] { "ann@acme.com;", "carl@acme.com;" }, File.ReadAllLines(Path.Combine(output, "EmailsFound.csv")));
@@ -54,7 +54,7 @@ namespace DXLConverterWizard.Tests
             message.Save(path, new MsgSaveOptions(MailMessageSaveType.OutlookMessageFormatUnicode));
             using (MainWindow window = Wizard.Start())
             {
-                window.c450f6348ece9e9a6728f15f3172ff48e.Checked = true;
+                window.chkExtractEmails.Checked = true;
                 MethodInfo row = typeof(MainWindow).GetMethod("GetEmailsFoundRow", BindingFlags.NonPublic | BindingFlags.Instance);
                 Assert.Equal("ann@acme.com;dana@acme.com;", row.Invoke(window, new object[] { MapiMessage.FromFile(path), MailMessage.Load(path), "jdoe.dxl" }));
             }
