@@ -91,7 +91,7 @@ namespace DXLConverterWizard
 				logText = StringTable.Get(39843);
 			}
 			// The log line depends on the mode: contact, calendar or mail.
-			textBox2_AppendText(logText, true);
+			txtLog_AppendText(logText, true);
 			bool stopParsing = false;
 			// Set when ReadOuterXml has already moved the reader to the next node, which the loop
 			// then handles without reading past it.
@@ -132,7 +132,7 @@ namespace DXLConverterWizard
 								try
 								{
 									logText = StringTable.Get(39757) + StringTable.Get(39924);
-									textBox2_AppendText(logText, true);
+									txtLog_AppendText(logText, true);
 								}
 								catch
 								{
@@ -897,7 +897,7 @@ namespace DXLConverterWizard
 								messageId = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -907,7 +907,7 @@ namespace DXLConverterWizard
 							{
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -918,7 +918,7 @@ namespace DXLConverterWizard
 								subject = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -929,7 +929,7 @@ namespace DXLConverterWizard
 								appendedText = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41324) + string.Join(", ", savedFiles) + StringTable.Get(18017), true);
 								}
 								catch
 								{
@@ -940,7 +940,7 @@ namespace DXLConverterWizard
 								dateText = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(39924), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(39924), true);
 								}
 								catch
 								{
@@ -951,7 +951,7 @@ namespace DXLConverterWizard
 								plainBody = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41480), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41480), true);
 								}
 								catch
 								{
@@ -963,7 +963,7 @@ namespace DXLConverterWizard
 								columnValues6.Add(recordValue);
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(39924), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(39924), true);
 								}
 								catch
 								{
@@ -975,7 +975,7 @@ namespace DXLConverterWizard
 								columnValues7.Add(plainBody);
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41533), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41533), true);
 								}
 								catch
 								{
@@ -987,7 +987,7 @@ namespace DXLConverterWizard
 								columnValues8.Add(item);
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41585), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41585), true);
 								}
 								catch
 								{
@@ -1002,7 +1002,7 @@ namespace DXLConverterWizard
 								otherValue2 = xmlReader.Value;
 								try
 								{
-									textBox2_AppendText(StringTable.Get(39757) + StringTable.Get(41706), true);
+									txtLog_AppendText(StringTable.Get(39757) + StringTable.Get(41706), true);
 								}
 								catch
 								{
@@ -1956,7 +1956,7 @@ namespace DXLConverterWizard
 						PrintTransProgress(n);
 						if (isCalendar && hasAttachment)
 						{
-							textBox2_AppendText("Attachments: " + string.Join(", ", attachments), true);
+							txtLog_AppendText("Attachments: " + string.Join(", ", attachments), true);
 						}
 						if (extractEmails && !isContact && !isCalendar)
 						{

@@ -58,7 +58,7 @@ namespace DXLConverterWizard
             this.txtOutputFolder = new System.Windows.Forms.TextBox();
             this.btnConvert = new System.Windows.Forms.Button();
             this.btnStop = new System.Windows.Forms.Button();
-            this.textBox2 = new System.Windows.Forms.TextBox();
+            this.txtLog = new System.Windows.Forms.TextBox();
             this.panelImportMaster = new System.Windows.Forms.Panel();
             this.progressBarMainProcess = new System.Windows.Forms.ProgressBar();
             this.lblPleaseWaitRetrievingMailboxes = new System.Windows.Forms.Label();
@@ -211,7 +211,7 @@ namespace DXLConverterWizard
             this.tabMailboxes.Controls.Add(this.txtOutputFolder);
             this.tabMailboxes.Controls.Add(this.btnConvert);
             this.tabMailboxes.Controls.Add(this.btnStop);
-            this.tabMailboxes.Controls.Add(this.textBox2);
+            this.tabMailboxes.Controls.Add(this.txtLog);
             this.tabMailboxes.Location = new System.Drawing.Point(4, 22);
             this.tabMailboxes.Name = "tabMailboxes";
             this.tabMailboxes.Padding = new System.Windows.Forms.Padding(3);
@@ -364,15 +364,15 @@ namespace DXLConverterWizard
             this.btnStop.UseVisualStyleBackColor = true;
             this.btnStop.Click += new System.EventHandler(this.btnStop_Click);
             // 
-            // textBox2
+            // txtLog
             // 
-            this.textBox2.Location = new System.Drawing.Point(12, 290);
-            this.textBox2.Multiline = true;
-            this.textBox2.Name = "textBox2";
-            this.textBox2.ReadOnly = true;
-            this.textBox2.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textBox2.Size = new System.Drawing.Size(728, 145);
-            this.textBox2.TabIndex = 11;
+            this.txtLog.Location = new System.Drawing.Point(12, 290);
+            this.txtLog.Multiline = true;
+            this.txtLog.Name = "txtLog";
+            this.txtLog.ReadOnly = true;
+            this.txtLog.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtLog.Size = new System.Drawing.Size(728, 145);
+            this.txtLog.TabIndex = 11;
             // 
             // panelImportMaster
             // 
@@ -459,7 +459,7 @@ namespace DXLConverterWizard
         internal System.Windows.Forms.TextBox txtOutputFolder;
         internal System.Windows.Forms.Button btnConvert;
         internal System.Windows.Forms.Button btnStop;
-        internal System.Windows.Forms.TextBox textBox2;
+        internal System.Windows.Forms.TextBox txtLog;
         internal System.Windows.Forms.Panel panelImportMaster;
         internal System.Windows.Forms.ProgressBar progressBarMainProcess;
         internal System.Windows.Forms.Label lblPleaseWaitRetrievingMailboxes;

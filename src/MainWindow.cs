@@ -18,7 +18,7 @@ namespace DXLConverterWizard
         private delegate void PrintConversionStatusDelegate(int imode);
 
         // The index of the chosen target mail server; -1 while none is chosen.
-        private int lvOff = -1;
+        private int targetMailServerIndex = -1;
         private int listViewSelectedIndex;
         private string title, strCurrentMailbox, strLicenseKey;
         private List<string> strMailboxAccounts = new List<string>();
@@ -42,7 +42,7 @@ namespace DXLConverterWizard
         private void comboTargetMailServer_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The selected index is stored as it is. -1 means nothing is selected.
-            lvOff = comboTargetMailServer.SelectedIndex;
+            targetMailServerIndex = comboTargetMailServer.SelectedIndex;
         }
 
         #endregion
@@ -348,7 +348,7 @@ namespace DXLConverterWizard
             RetrieveLotusMailboxes(0);
             try
             {
-                if (lvOff == -1 || url.Length == 0)
+                if (targetMailServerIndex == -1 || url.Length == 0)
                 {
                     PrintConversionStatus(-3);
                     return;
@@ -473,20 +473,20 @@ namespace DXLConverterWizard
 
         #endregion
 
-        #region textBox2_AppendText
+        #region txtLog_AppendText
 
         /// <summary>
         /// Appends text to the log, followed by a line break when newLine is set. Calls from a
         /// worker thread are re-run on the UI thread through Invoke.
         /// </summary>
-        private void textBox2_AppendText(string text, bool newLine)
+        private void txtLog_AppendText(string text, bool newLine)
         {
-            if (textBox2.InvokeRequired)
+            if (txtLog.InvokeRequired)
             {
-                Invoke(new PrintConsoleDelegate(textBox2_AppendText), new object[] { text, newLine });
+                Invoke(new PrintConsoleDelegate(txtLog_AppendText), new object[] { text, newLine });
                 return;
             }
-            textBox2.AppendText(newLine ? text + Environment.NewLine : text);
+            txtLog.AppendText(newLine ? text + Environment.NewLine : text);
         }
 
         #endregion

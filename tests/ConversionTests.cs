@@ -57,7 +57,7 @@ namespace DXLConverterWizard.Tests
             using (MainWindow window = Wizard.Retrieved(folder, Wizard.DirectoryFile(folder, Account)))
             {
                 Wizard.Convert(window, output);
-                Assert.Contains("Attachments: " + Path.Combine(account, "agenda.txt"), window.textBox2.Text);
+                Assert.Contains("Attachments: " + Path.Combine(account, "agenda.txt"), window.txtLog.Text);
             }
             Assert.EndsWith("data", File.ReadAllText(Path.Combine(account, "a.txt")));
             Assert.False(File.Exists(Path.Combine(output, "evil.txt")));
