@@ -13,13 +13,13 @@ namespace DXLConverterWizard
 	{
 		/// <summary>
 		/// Parses one exported item from the reader and writes one output file to sPathOutputFile.
-		/// With bSaveBody set, it writes a contact text file. Otherwise, with bSaveAttachments set,
+		/// With bSaveContact set, it writes a contact text file. Otherwise, with bSaveCalendar set,
 		/// it writes a calendar text file. Otherwise, it writes an Outlook message. Attachments are
 		/// written into sOutFolderPath, which must end with a path separator because names are
 		/// appended to it directly. Nearly every step swallows its own exceptions, so a malformed
 		/// field leaves its value empty and parsing goes on.
 		/// </summary>
-		private void ParseNodes(ref XmlTextReader xmlReader, string sPathOutputFile, string sOutFolderPath, bool bSaveBody, bool bSaveAttachments, ref bool bHasAttachment, ref List<string> lstAttachments)
+		private void ParseNodes(ref XmlTextReader xmlReader, string sPathOutputFile, string sOutFolderPath, bool bSaveContact, bool bSaveCalendar, ref bool bHasAttachment, ref List<string> lstAttachments)
 		{
 			List<string> replaceFrom = new List<string>();
 			List<string> replaceTo = new List<string>();
@@ -76,17 +76,17 @@ namespace DXLConverterWizard
 			string itemField25 = string.Empty;
 			string itemField26 = string.Empty;
 			string itemField27 = string.Empty;
-			string entryValue1 = string.Empty;
-			string entryValue2 = string.Empty;
-			string dateValue1 = string.Empty;
-			string dateValue2 = string.Empty;
+			string entryBody = string.Empty;
+			string entrySubject = string.Empty;
+			string startDate = string.Empty;
+			string endDate = string.Empty;
 			string currentTag = string.Empty;
 			string logText = StringTable.Get(39757);
-			if (bSaveBody)
+			if (bSaveContact)
 			{
 				logText = StringTable.Get(39804);
 			}
-			else if (bSaveAttachments)
+			else if (bSaveCalendar)
 			{
 				logText = StringTable.Get(39843);
 			}
@@ -147,7 +147,7 @@ namespace DXLConverterWizard
 								string itemXml = xmlReader.ReadOuterXml();
 								nodeConsumed = true;
 								char quote = '"';
-								if (bSaveBody)
+								if (bSaveContact)
 								{
 									try
 									{
@@ -282,7 +282,7 @@ namespace DXLConverterWizard
 									{
 									}
 								}
-								else if (bSaveAttachments)
+								else if (bSaveCalendar)
 								{
 									try
 									{
@@ -440,15 +440,15 @@ namespace DXLConverterWizard
 													itemValue = itemXml.Substring(start + 6, end - start - 6);
 												}
 												// A calendar item with an inline value fills at most
-												// one of the two entry values. Items without that
+												// one of entryBody and entrySubject. Items without that
 												// value are checked below for the two date markers.
 												if (itemXml.IndexOf(quote + StringTable.Get(12029) + quote) != -1)
 												{
-													entryValue1 = itemValue;
+													entryBody = itemValue;
 												}
 												else if (itemXml.IndexOf(quote + StringTable.Get(13801) + quote) != -1)
 												{
-													entryValue2 = itemValue;
+													entrySubject = itemValue;
 												}
 											}
 											else
@@ -502,8 +502,8 @@ namespace DXLConverterWizard
 																// Convert.ToDateTime parses using the current
 																// culture. The stored string is also formatted in
 																// the current culture. A parse failure throws to the
-																// outer catch and leaves dateValue1 empty.
-																dateValue1 = Convert.ToDateTime(datePart + StringTable.Get(23450) + timePart).ToString();
+																// outer catch and leaves startDate empty.
+																startDate = Convert.ToDateTime(datePart + StringTable.Get(23450) + timePart).ToString();
 															}
 														}
 													}
@@ -547,7 +547,7 @@ namespace DXLConverterWizard
 																	string second = timePart.Substring(4, 2);
 																	timePart = hour + StringTable.Get(38922) + minute + StringTable.Get(38922) + second;
 																}
-																dateValue2 = Convert.ToDateTime(datePart + StringTable.Get(23450) + timePart).ToString();
+																endDate = Convert.ToDateTime(datePart + StringTable.Get(23450) + timePart).ToString();
 															}
 														}
 													}
@@ -1030,7 +1030,7 @@ namespace DXLConverterWizard
 				}
 				break;
 			}
-			if (bSaveBody)
+			if (bSaveContact)
 			{
 				try
 				{
@@ -1291,11 +1291,11 @@ namespace DXLConverterWizard
 				{
 				}
 			}
-			else if (bSaveAttachments)
+			else if (bSaveCalendar)
 			{
 				try
 				{
-					subject = entryValue2;
+					subject = entrySubject;
 					DateTime today = DateTime.Today;
 					DateTime todayWithTime = DateTime.Today;
 					string unsetEntry01 = string.Empty;
@@ -1341,23 +1341,23 @@ namespace DXLConverterWizard
 						output += extraLines[index];
 						output += StringTable.Get(39577);
 					}
-					if (dateValue1.Length > 0)
+					if (startDate.Length > 0)
 					{
 						if (unsetEntry07.Length > 0)
 						{
 							output += StringTable.Get(42632);
 							output += unsetEntry07;
 							output += StringTable.Get(38922);
-							output += dateValue1;
+							output += startDate;
 						}
 						else
 						{
 							output += StringTable.Get(42649);
-							output += dateValue1;
+							output += startDate;
 						}
 						output += StringTable.Get(39577);
 					}
-					if (dateValue2.Length > 0)
+					if (endDate.Length > 0)
 					{
 						if (unsetEntry08.Length > 0)
 						{
@@ -1380,33 +1380,33 @@ namespace DXLConverterWizard
 							todayWithTime = Convert.ToDateTime(combined);
 							string datePart = "";
 							string timePart = "";
-							// The date comes from dateValue1 up to 'T' and the time from
-							// dateValue2 starting at 'T'. This lets the end of an entry share the
-							// start date. If dateValue1 has no 'T', the date portion is empty.
-							pos = dateValue1.IndexOf('T', 0);
+							// The date comes from startDate up to 'T' and the time from
+							// endDate starting at 'T'. This lets the end of an entry share the
+							// start date. If startDate has no 'T', the date portion is empty.
+							pos = startDate.IndexOf('T', 0);
 							if (pos != -1)
 							{
-								datePart = dateValue1.Substring(0, pos);
+								datePart = startDate.Substring(0, pos);
 							}
-							timePart = dateValue2;
+							timePart = endDate;
 							pos = timePart.IndexOf('T', 0);
 							if (pos != -1)
 							{
 								timePart = timePart.Remove(0, pos);
 							}
-							dateValue2 = datePart + timePart;
+							endDate = datePart + timePart;
 						}
 						if (unsetEntry07.Length > 0)
 						{
 							output += StringTable.Get(42666);
 							output += unsetEntry07;
 							output += StringTable.Get(38922);
-							output += dateValue2;
+							output += endDate;
 						}
 						else
 						{
 							output += StringTable.Get(42679);
-							output += dateValue2;
+							output += endDate;
 						}
 						output += StringTable.Get(39577);
 					}
@@ -1416,10 +1416,10 @@ namespace DXLConverterWizard
 						output += subject;
 						output += StringTable.Get(39577);
 					}
-					if (entryValue1.Length > 0)
+					if (entryBody.Length > 0)
 					{
 						output += StringTable.Get(42737);
-						output += entryValue1;
+						output += entryBody;
 						output += StringTable.Get(39577);
 					}
 					if (unsetEntry02.Length > 0)
