@@ -96,21 +96,17 @@ namespace DXLConverterWizard
                         }
                         else if (imode == 1)
                         {
-                            List<string> lotusNotesMailboxes, strPath;
+                            List<string> accountsSelected, userNames;
 
                             SearchMails frmSearchLotusMailboxes;
 
                             int iCount;
 
-                            string lvLotusNotesLabel, lvMailboxPath, lvAddress, lvPath;
+                            string lvLotusNotesLabel, lvAddress, lvPath;
 
-                            System.Windows.Forms.DialogResult diagResult;
+                            accountsSelected = new List<string>();
 
-                            ListViewItem item;
-
-                            lotusNotesMailboxes = new List<string>();
-
-                            strPath = new List<string>();
+                            userNames = new List<string>();
 
                             // With 100 or more contacts, a search dialog picks the accounts
                             // instead of listing them all. Only iButtonPressed == 2 takes its
@@ -127,28 +123,28 @@ namespace DXLConverterWizard
                                 }
                                 catch { }
 
-                                diagResult = frmSearchLotusMailboxes.ShowDialog();
+                                frmSearchLotusMailboxes.ShowDialog();
 
                                 if (frmSearchLotusMailboxes.iButtonPressed == 2)
                                 {
-                                    strPath = frmSearchLotusMailboxes.strUserName;
+                                    userNames = frmSearchLotusMailboxes.strUserName;
 
-                                    lotusNotesMailboxes = frmSearchLotusMailboxes.strAccountsSelected;
+                                    accountsSelected = frmSearchLotusMailboxes.strAccountsSelected;
 
                                     // strUserName and strAccountsSelected are paired by position.
                                     // If strAccountsSelected is shorter, the index error is
                                     // swallowed and that pair is skipped.
-                                    for (iCount = 0; iCount < strPath.Count; iCount++)
+                                    for (iCount = 0; iCount < userNames.Count; iCount++)
                                     {
                                         try
                                         {
-                                            lvMailboxPath = lotusNotesMailboxes[iCount];
-                                            lvLotusNotesLabel = strPath[iCount];
+                                            lvAddress = accountsSelected[iCount];
+                                            lvLotusNotesLabel = userNames[iCount];
                                             // Account labels have the form "name\n\taddress\r".
                                             // Matching below searches inside this whole label, so
                                             // a mailbox path can match on either the name or the
                                             // address.
-                                            lvLotusNotesLabel = lvLotusNotesLabel + "\n\t" + lvMailboxPath + "\r";
+                                            lvLotusNotesLabel = lvLotusNotesLabel + "\n\t" + lvAddress + "\r";
                                             strMailboxAccounts.Add(lvLotusNotesLabel);
                                         }
                                         catch { }
@@ -166,21 +162,17 @@ namespace DXLConverterWizard
                                 {
                                     try
                                     {
-                                        lvMailboxPath = ((Aspose.Email.MailAddress)Contacts[iCount].EmailAddresses[0]).Address;
+                                        lvAddress = Contacts[iCount].EmailAddresses[0].Address;
                                         // An address starting with "CN=" is a directory name
                                         // rather than a mail address. The second address is used
                                         // when one exists; otherwise the CN= form is kept.
-                                        if (lvMailboxPath.IndexOf("CN=", 0, StringComparison.OrdinalIgnoreCase)==0)
+                                        if (lvAddress.IndexOf("CN=", 0, StringComparison.OrdinalIgnoreCase)==0)
                                         {
                                             if (Contacts[iCount].EmailAddresses.Count > 1)
                                             {
-                                                lvMailboxPath = ((Aspose.Email.MailAddress)Contacts[iCount].EmailAddresses[1]).Address;
+                                                lvAddress = Contacts[iCount].EmailAddresses[1].Address;
                                             }
                                         }
-
-                                        lvAddress = lvMailboxPath;
-
-                                        item = new ListViewItem();
 
                                         // Only the text before the first comma of the address is
                                         // kept in the label.
@@ -315,7 +307,7 @@ namespace DXLConverterWizard
                 {
                     PrintToScreen mDelegate = new PrintToScreen(RetrieveLotusMailboxes);
 
-                    object dlgtResult = Invoke(mDelegate, new object[] { imode });
+                    Invoke(mDelegate, new object[] { imode });
                 }
 
             }
@@ -415,9 +407,7 @@ namespace DXLConverterWizard
         {
             PrintConsoleDelegate mDelegate;
             object[] aParams;
-            string loggingPath;
             string sDesc;
-            object dlgtResult;
             try
             {
                 if (!panelImportMaster.InvokeRequired)
@@ -429,7 +419,7 @@ namespace DXLConverterWizard
                 {
                     mDelegate = PrintConsole;
                     aParams = new object[] { strLog, bKill };
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
             }
             catch { }
@@ -440,20 +430,18 @@ namespace DXLConverterWizard
                 {
                     mDelegate = PrintConsole;
                     aParams = new object[] { strLog, bKill };
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
                 else
                 {
-                    if (bKill == true)
+                    if (bKill)
                     {
                         lblConsoleOutput.Visible = false;
                     }
                     else
                     {
                         lblConsoleOutput.Visible = true;
-                        loggingPath = string.Empty;
-                        loggingPath = strLog;
-                        sDesc = loggingPath;
+                        sDesc = strLog;
 
                         // Long text keeps its tail, since the end of a path is the most telling
                         // part. For example, a 100-character path drops its first 20 characters
@@ -491,7 +479,7 @@ namespace DXLConverterWizard
 
         #endregion
 
-        #region printTransProgress
+        #region PrintTransProgress
 
         /// <summary>
         /// 1 and larger values show a per-mailbox item count for strCurrentMailbox, using the
@@ -506,8 +494,6 @@ namespace DXLConverterWizard
             object[] aParams;
 
             string strStatus;
-
-            object dlgtResult;
 
             try
             {
@@ -527,7 +513,7 @@ namespace DXLConverterWizard
 
                     aParams = new object[] { imode };
 
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
             }
             catch { }
@@ -540,7 +526,7 @@ namespace DXLConverterWizard
 
                     aParams = new object[] { imode };
 
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
                 else
                 {
@@ -559,8 +545,7 @@ namespace DXLConverterWizard
                     {
                         lblPleaseWaitRetrievingMailboxes.Visible = true;
 
-                        strStatus = string.Empty;
-                        strStatus = strStatus + strCurrentMailbox + ": " + imode.ToString() + " item processed.";
+                        strStatus = strCurrentMailbox + ": " + imode.ToString() + " item processed.";
 
                         lblPleaseWaitRetrievingMailboxes.Text = strStatus;
                     }
@@ -568,8 +553,7 @@ namespace DXLConverterWizard
                     {
                         lblPleaseWaitRetrievingMailboxes.Visible = true;
 
-                        strStatus = string.Empty;
-                        strStatus = strStatus + strCurrentMailbox + ": " + imode.ToString() + " items processed.";
+                        strStatus = strCurrentMailbox + ": " + imode.ToString() + " items processed.";
 
                         lblPleaseWaitRetrievingMailboxes.Text = strStatus;
                     }
@@ -595,8 +579,6 @@ namespace DXLConverterWizard
             object[] aParams;
 
             string strStatus;
-
-            object dlgtResult;
 
             try
             {
@@ -651,7 +633,7 @@ namespace DXLConverterWizard
 
                     aParams = new object[] { imode };
 
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
             }
             catch { }
@@ -664,7 +646,7 @@ namespace DXLConverterWizard
 
                     aParams = new object[] { imode };
 
-                    dlgtResult = Invoke(mDelegate, aParams);
+                    Invoke(mDelegate, aParams);
                 }
                 else
                 {
@@ -708,8 +690,7 @@ namespace DXLConverterWizard
                     {
                         lblPleaseWaitRetrievingMailboxes.Visible = true;
 
-                        strStatus = string.Empty;
-                        strStatus = strStatus + "I(1): Conversion completed" + " for 1 item.";
+                        strStatus = "I(1): Conversion completed for 1 item.";
 
                         lblPleaseWaitRetrievingMailboxes.Text = strStatus;
                     }
@@ -717,8 +698,7 @@ namespace DXLConverterWizard
                     {
                         lblPleaseWaitRetrievingMailboxes.Visible = true;
 
-                        strStatus = string.Empty;
-                        strStatus = strStatus + "I(1): Conversion completed for " + imode.ToString() + " items.";
+                        strStatus = "I(1): Conversion completed for " + imode.ToString() + " items.";
 
                         lblPleaseWaitRetrievingMailboxes.Text = strStatus;
                     }
