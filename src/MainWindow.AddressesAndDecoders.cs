@@ -32,7 +32,7 @@ namespace DXLConverterWizard
                         if (this.chkSender.Checked)
                         {
                             string address = message.SenderEmailAddress;
-                            address = address.Replace(((char)60).ToString(), "");
+                            address = address.Replace("<", "");
                             // Rejects empty strings and values ending in ">", a space, a carriage
                             // return or the suffix constant. Anything rejected here is neither
                             // recorded nor added to the row.
@@ -92,7 +92,7 @@ namespace DXLConverterWizard
                                 try
                                 {
                                     string address = mailMessage.To[j].ToString();
-                                    address = address.Replace(((char)60).ToString(), "");
+                                    address = address.Replace("<", "");
                                     if (!(address.Length <= 0 || address.EndsWith(">", StringComparison.OrdinalIgnoreCase) || address.EndsWith(" ", StringComparison.OrdinalIgnoreCase) || address.EndsWith("\r", StringComparison.OrdinalIgnoreCase) || address.EndsWith("SUFFIX_PLACEHOLDER", StringComparison.OrdinalIgnoreCase)))
                                     {
                                         string firstWord = string.Empty;
@@ -142,7 +142,7 @@ namespace DXLConverterWizard
                                 try
                                 {
                                     string address = mailMessage.CC[j].ToString();
-                                    address = address.Replace(((char)60).ToString(), "");
+                                    address = address.Replace("<", "");
                                     if (!(address.Length <= 0 || address.EndsWith(">", StringComparison.OrdinalIgnoreCase) || address.EndsWith(" ", StringComparison.OrdinalIgnoreCase) || address.EndsWith("\r", StringComparison.OrdinalIgnoreCase) || address.EndsWith("SUFFIX_PLACEHOLDER", StringComparison.OrdinalIgnoreCase)))
                                     {
                                         string firstWord = string.Empty;
@@ -192,7 +192,7 @@ namespace DXLConverterWizard
                                 try
                                 {
                                     string address = mailMessage.Bcc[j].ToString();
-                                    address = address.Replace(((char)60).ToString(), "");
+                                    address = address.Replace("<", "");
                                     if (!(address.Length <= 0 || address.EndsWith(">", StringComparison.OrdinalIgnoreCase) || address.EndsWith(" ", StringComparison.OrdinalIgnoreCase) || address.EndsWith("\r", StringComparison.OrdinalIgnoreCase) || address.EndsWith("SUFFIX_PLACEHOLDER", StringComparison.OrdinalIgnoreCase)))
                                     {
                                         string firstWord = string.Empty;
@@ -240,7 +240,7 @@ namespace DXLConverterWizard
                             string body = message.Body;
                             // Angle brackets are stripped from the body before extraction, and
                             // each extracted address is stripped again below.
-                            body = body.Replace(((char)60).ToString(), "");
+                            body = body.Replace("<", "");
                             try
                             {
                                 List<string> found = ExtractEmails(body);
@@ -248,8 +248,8 @@ namespace DXLConverterWizard
                                 {
                                     try
                                     {
-                                        string address = found[j].ToString();
-                                        address = address.Replace(((char)60).ToString(), "");
+                                        string address = found[j];
+                                        address = address.Replace("<", "");
                                         if (!(address.Length <= 0 || address.EndsWith(">", StringComparison.OrdinalIgnoreCase) || address.EndsWith(" ", StringComparison.OrdinalIgnoreCase) || address.EndsWith("\r", StringComparison.OrdinalIgnoreCase) || address.EndsWith("SUFFIX_PLACEHOLDER", StringComparison.OrdinalIgnoreCase)))
                                         {
                                             string firstWord = string.Empty;
@@ -367,8 +367,7 @@ namespace DXLConverterWizard
                 }
                 if (text[position] == '=' && position + 2 < text.Length)
                 {
-                    string hex = text;
-                    hex = hex.Substring(position + 1, 2);
+                    string hex = text.Substring(position + 1, 2);
                     // "=3D" parses to 61, which is "=". A non-hex pair throws FormatException, and
                     // this method does not catch it.
                     int code = Convert.ToInt32(hex, 16);
@@ -390,7 +389,7 @@ namespace DXLConverterWizard
             }
             if (string.Compare(charset, "BASE64", true) == 0)
             {
-                return System.Text.Encoding.GetEncoding(System.Text.Encoding.UTF8.WebName).GetString(bytes.ToArray());
+                return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
             }
             // Encoding.GetEncoding throws ArgumentException when the charset name is not
             // recognized.
