@@ -463,7 +463,7 @@ namespace DXLConverterWizard
 														if (end != -1)
 														{
 															// The offset 10 is the length of the value marker
-															// searched for at line 389, so the date text starts
+															// searched for just above, so the date text starts
 															// right after it.
 															itemValue = itemXml.Substring(start + 10, end - start - 10);
 															dateText = itemValue;
@@ -1314,9 +1314,7 @@ namespace DXLConverterWizard
 					string unsetEntry14 = string.Empty;
 					string unsetEntry15 = string.Empty;
 					List<string> extraLines = new List<string>();
-					// A single '&' evaluates both sides. This is harmless here because both
-					// operands are plain string checks.
-					if (unsetEntry07 == "" & unsetEntry15.Length > 0)
+					if (unsetEntry07 == "" && unsetEntry15.Length > 0)
 					{
 						unsetEntry07 = unsetEntry15;
 					}
@@ -1362,7 +1360,7 @@ namespace DXLConverterWizard
 						if (unsetEntry08.Length > 0)
 						{
 							// Only the date portion before the first space is kept here. The time
-							// portion at line 1236 keeps its leading space, so joining the two
+							// portion below keeps its leading space, so joining the two
 							// gives a parseable date and time.
 							string dayText = today.ToString();
 							int pos = dayText.IndexOf(' ', 0);
@@ -1629,7 +1627,7 @@ namespace DXLConverterWizard
 							// missing source value are skipped.
 							if (replaceTo[k].LastIndexOf('.') != -1)
 							{
-								replacement = replaceTo[k].ToString();
+								replacement = replaceTo[k];
 							}
 						}
 						catch
@@ -1854,8 +1852,7 @@ namespace DXLConverterWizard
 					{
 						PreserveOriginalDates = true
 					};
-					MsgSaveOptions options = saveOptions;
-					mailMessage.Save(sPathOutputFile, options);
+					mailMessage.Save(sPathOutputFile, saveOptions);
 				}
 				catch
 				{
