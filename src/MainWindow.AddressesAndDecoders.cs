@@ -383,11 +383,7 @@ namespace DXLConverterWizard
                     position++;
                 }
             }
-            if (string.IsNullOrEmpty(charset))
-            {
-                return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
-            }
-            if (string.Compare(charset, "BASE64", true) == 0)
+            if (string.IsNullOrEmpty(charset) || string.Compare(charset, "BASE64", true) == 0)
             {
                 return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
             }
