@@ -1755,19 +1755,14 @@ namespace DXLConverterWizard
 					}
 					if (appendedText.Length > 0)
 					{
+						// The appended text goes after a separator line. A leading line break in it
+						// is removed first.
 						if (appendedText.IndexOf(StringTable.Get(39577), 0) == 0)
 						{
 							appendedText = appendedText.Substring(2);
-							// The appended text goes after a separator line. A leading line break
-							// in it is removed first, so both branches write the same layout.
-							plainBody += StringTable.Get(43505) + StringTable.Get(43514);
-							plainBody = plainBody + StringTable.Get(39577) + appendedText;
 						}
-						else
-						{
-							plainBody += StringTable.Get(43505) + StringTable.Get(43514);
-							plainBody = plainBody + StringTable.Get(39577) + appendedText;
-						}
+						plainBody += StringTable.Get(43505) + StringTable.Get(43514);
+						plainBody = plainBody + StringTable.Get(39577) + appendedText;
 					}
 				}
 				catch
