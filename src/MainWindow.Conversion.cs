@@ -1019,8 +1019,6 @@ namespace DXLConverterWizard
 								stopParsing = true;
 							}
 							break;
-						case XmlNodeType.Attribute:
-							break;
 						}
 					}
 					catch
@@ -1507,12 +1505,9 @@ namespace DXLConverterWizard
 						// The file at sPathOutputFile is created or truncated before anything is
 						// written.
 						streamWriter = new StreamWriter(sPathOutputFile);
-						if (streamWriter != null)
-						{
-							streamWriter.Write(output);
-							streamWriter.Write(StringTable.Get(39577), 2);
-							streamWriter.Close();
-						}
+						streamWriter.Write(output);
+						streamWriter.Write(StringTable.Get(39577), 2);
+						streamWriter.Close();
 					}
 					catch
 					{

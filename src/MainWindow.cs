@@ -104,10 +104,6 @@ namespace DXLConverterWizard
 
                             string lvLotusNotesLabel, lvAddress, lvPath;
 
-                            accountsSelected = new List<string>();
-
-                            userNames = new List<string>();
-
                             // With 100 or more contacts, a search dialog picks the accounts
                             // instead of listing them all. Only iButtonPressed == 2 takes its
                             // selection. Any other result leaves strMailboxAccounts empty, and the
