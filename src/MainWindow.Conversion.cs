@@ -1925,8 +1925,9 @@ namespace DXLConverterWizard
 					dxl.XmlResolver = null;
 					dxl.Load(Path.Combine(sourceFolder, row[0]));
 					XmlNodeList documents = dxl.GetElementsByTagName("document");
-					int maximum = converted + documents.Count;
-					Invoke((MethodInvoker)delegate { progressBarMainProcess.Maximum = Math.Max(1, maximum); });
+					// PrintTransProgress(n) counts the documents of this mailbox, so the bar spans them alone.
+					int maximum = Math.Max(1, documents.Count);
+					Invoke((MethodInvoker)delegate { progressBarMainProcess.Maximum = maximum; });
 					for (int n = 1; n <= documents.Count && !cancelMainParsing; n++)
 					{
 						string form = ((XmlElement)documents[n - 1]).GetAttribute("form");
