@@ -311,12 +311,12 @@ namespace DXLConverterWizard
             {
                 // Integer division drops leftover characters. A 7-character match yields 2 bytes,
                 // taken from offsets 1-2 and 4-5.
-                byte[] chars = new byte[item.Value.Length / 3];
+                byte[] bytes = new byte[item.Value.Length / 3];
                 for (int i = 0; i < (item.Value.Length / 3); i++)
                 {
-                    chars[i] = byte.Parse(item.Value.Substring(i * 3 + 1, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
+                    bytes[i] = byte.Parse(item.Value.Substring(i * 3 + 1, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
                 }
-                char[] decoded = System.Text.Encoding.UTF8.GetChars(chars);
+                char[] decoded = System.Text.Encoding.UTF8.GetChars(bytes);
                 // Only decoded[0] is kept, so a run that decodes to several characters collapses
                 // to one. Replace swaps every identical occurrence of the match at once.
                 text = text.Replace(item.Value, decoded[0].ToString());
